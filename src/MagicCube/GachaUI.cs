@@ -115,6 +115,7 @@ namespace MagicCube
                 }
                 // Shares the file gacha.jpg from persistentDataPath, not ShareTexture.
                 PersistentSingleton<ShareSDKManager>.Instance.ShareImage(share_words, save_words, Application.persistentDataPath + "/gacha.jpg");
+                LevelManager.Instance.processTaskShare();
                 shareBtn.gameObject.SetActive(false);
                 
             }

@@ -769,9 +769,9 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		cubeIndex = new int[4];
 
 		indexRef = 0;
-		// Angle.y grows by plus or minus 90 per turn; negatives are shifted up, so -90 maps to 270
-		// and row 3.
-		int n = (int)angle.y;
+		// Angle.y grows by plus or minus 90 per turn; it is folded into 0..359, so -90 maps to 270
+		// and row 3, and 450 to 90 and row 1.
+		int n = (int)angle.y % 360;
 		if (n < 0) n = 360 + n;
 
 		if (n == 0 || n == 360)

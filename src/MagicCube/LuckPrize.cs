@@ -1,0 +1,10 @@
+using MagicCube.Common;
+
+namespace MagicCube.Data
+{
+	public class LuckPrize : ConfigObject
+	{
+		[ConfigData]
+		public int id;
+	}
+}
