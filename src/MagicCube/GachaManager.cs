@@ -16,40 +16,40 @@ namespace MagicCube
 		public void GachaCube(CubeItem item, bool pay, UnityAction success, UnityAction fail)
 		{
 			Player player = GameManager.Instance.player;
-			if (pay)
+			if (pay && !charge(item, player))
 			{
-				if (item.MMCost > 0)
-				{
-					if (!PersistentSingleton<IAPManager>.Instance.Buy(item.MMCost))
-					{
-						fail();
-						return;
-					}
-				}
-				else if (item.activeCoinCost > 0)
-				{
-					if (player.activeCoint < item.activeCoinCost)
-					{
-						fail();
-						return;
-					}
-					player.activeCoint -= item.activeCoinCost;
-				}
-				else
-				{
-					if (player.gold < item.CoinCost)
-					{
-						fail();
-						return;
-					}
-					player.gold -= item.CoinCost;
-				}
+				fail();
+				return;
 			}
 			cubeID = item.id;
 			player.ownerCubeIDs.Add(item.id);
 			GameManager.Instance.saveData();
 			UIManager.Instance.assetUI.refresh();
 			success();
+		}
+
+		// Takes MMCost, else activeCoinCost, else CoinCost; false when that price can't be paid.
+		private bool charge(CubeItem item, Player player)
+		{
+			if (item.MMCost > 0)
+			{
+				return PersistentSingleton<IAPManager>.Instance.Buy(item.MMCost);
+			}
+			if (item.activeCoinCost > 0)
+			{
+				if (player.activeCoint < item.activeCoinCost)
+				{
+					return false;
+				}
+				player.activeCoint -= item.activeCoinCost;
+				return true;
+			}
+			if (player.gold < item.CoinCost)
+			{
+				return false;
+			}
+			player.gold -= item.CoinCost;
+			return true;
 		}
 
 		// The prize: the cube's model spinning, its text and the buttons.
