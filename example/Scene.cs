@@ -67,11 +67,17 @@ public static class Scene
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Vector2 way = w.Length < 2 ? Vector2.up : w[1] == "left" ? new Vector2(-1, 0) : w[1] == "right" ? new Vector2(1, 0) : new Vector2(0, -1);
+		bool listedWay = w.Length > 1 && (w[1] == "left" || w[1] == "right" || w[1] == "down");
+		float? first = number(w, 1), second = number(w, 2);
 		switch (w[0])
 		{
 			case "tap":
-				object screen = typeof(UIManager).GetField(w[1]).GetValue(UIManager.Instance);
-				var button = (Button)screen.GetType().GetField(w[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(screen);
+				object screen = w.Length > 2 ? screens.FirstOrDefault(f => f.Name == w[1])?.GetValue(UIManager.Instance) : null;
+				var button = screen?.GetType().GetField(w[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(screen) as Button;
+				if (button is null)
+				{
+					goto default;
+				}
 				if (button.gameObject.activeInHierarchy)
 				{
 					button.onClick.Invoke();
@@ -81,20 +87,20 @@ public static class Scene
 					Console.WriteLine("(" + w[2] + " is not on screen)");
 				}
 				break;
-			case "key":
+			case "key" when listedWay:
 				Input.keysDown.Add(way.x < 0 ? KeyCode.LeftArrow : way.x > 0 ? KeyCode.RightArrow : KeyCode.DownArrow);
 				break;
-			case "swipe":
+			case "swipe" when listedWay:
 				LeanTouch.OnFingerSwipe(new LeanFinger { SwipeDelta = new Vector2(way.x * 200, way.y * 200) });
 				break;
-			case "drag":
-				LeanTouch.OnFingerSet(new LeanFinger { DeltaScreenPosition = new Vector2(number(w[1]), number(w[2])) });
+			case "drag" when first.HasValue && second.HasValue:
+				LeanTouch.OnFingerSet(new LeanFinger { DeltaScreenPosition = new Vector2(first.Value, second.Value) });
 				break;
 			case "up":
 				LeanTouch.OnFingerUp(new LeanFinger());
 				break;
-			case "wait":
-				Frames(number(w[1]));
+			case "wait" when first.HasValue:
+				Frames(first.Value);
 				return;
 			default:
 				Console.WriteLine("(unknown command: " + line + ")");
@@ -103,9 +109,10 @@ public static class Scene
 		Frames(1);
 	}
 
-	static float number(string s)
+	// The number at w[i], or null when it is missing or not a number.
+	static float? number(string[] w, int i)
 	{
-		return float.Parse(s, CultureInfo.InvariantCulture);
+		return w.Length > i && float.TryParse(w[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float n) ? n : null;
 	}
 
 	public static MagicCube.Grid grid(int x, int y)
