@@ -66,8 +66,8 @@ public static class Scene
 	public static void Do(string line)
 	{
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		Vector2 way = w.Length < 2 ? Vector2.up : w[1] == "left" ? new Vector2(-1, 0) : w[1] == "right" ? new Vector2(1, 0) : new Vector2(0, -1);
-		bool listedWay = w.Length > 1 && (w[1] == "left" || w[1] == "right" || w[1] == "down");
+		int turn = w.Length > 1 ? Array.IndexOf(new[] { "left", "right", "down" }, w[1]) : -1;
+		Vector2 way = turn == 0 ? new Vector2(-1, 0) : turn == 1 ? new Vector2(1, 0) : new Vector2(0, -1);
 		float? first = number(w, 1), second = number(w, 2);
 		switch (w[0])
 		{
@@ -87,10 +87,10 @@ public static class Scene
 					Console.WriteLine("(" + w[2] + " is not on screen)");
 				}
 				break;
-			case "key" when listedWay:
+			case "key" when turn >= 0:
 				Input.keysDown.Add(way.x < 0 ? KeyCode.LeftArrow : way.x > 0 ? KeyCode.RightArrow : KeyCode.DownArrow);
 				break;
-			case "swipe" when listedWay:
+			case "swipe" when turn >= 0:
 				LeanTouch.OnFingerSwipe(new LeanFinger { SwipeDelta = new Vector2(way.x * 200, way.y * 200) });
 				break;
 			case "drag" when first.HasValue && second.HasValue:
