@@ -145,6 +145,7 @@ namespace MagicCube
             // Replays the 0.5 scale-in on the buttons the branches above may have shown.
             PersistentSingleton<UIManager>.Instance.UIScaleTo(puchseBtn_rmb.gameObject, 0.5f);
             PersistentSingleton<UIManager>.Instance.UIScaleTo(puchseBtn_coin.gameObject, 0.5f);
+            PersistentSingleton<UIManager>.Instance.UIScaleTo(puchseBtn_activeCoin.gameObject, 0.5f);
             PersistentSingleton<UIManager>.Instance.UIScaleTo(lockBtn.gameObject, 0.5f);
             PersistentSingleton<UIManager>.Instance.UIScaleTo(selectBtn.gameObject, 0.5f);
 
