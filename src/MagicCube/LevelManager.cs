@@ -295,39 +295,39 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 
 		UIManager.Instance.levelUI.open();
 		int c = UnityEngine.Random.Range(0, CubeColor.Colors.Length - 1);
-		Vector3 a = Vector3.zero;
-		HashSet<string> @set = new HashSet<string>();
+		Vector3 audioPos = Vector3.zero;
+		HashSet<string> removeSet = new HashSet<string>();
 		for (int i = 0; i < xSize; i++)
 		{
 			for (int j = 0; j < ySize; j++)
 			{
 				Grid grid = grids[i, j];
 				// A roll of 0 to 50 out of 0 to 99 clears about 51% of the placed cubes.
-				int num = UnityEngine.Random.Range(0, 100);
-				if (grid.cube && num <= 50)
+				int roll = UnityEngine.Random.Range(0, 100);
+				if (grid.cube && roll <= 50)
 				{
 					string key = getKey(i, j);
-					@set.Add(key);
+					removeSet.Add(key);
 				}
 			}
 		}
-		foreach (string key2 in @set)
+		foreach (string key in removeSet)
 		{
-			int[] array = gridXYBySet(key2);
-			int num = array[0];
-			int num2 = array[1];
-			a.x = (float)num;
-			a.y = (float)num2;
-			if (grids[num, num2].cube)
+			int[] xy = gridXYBySet(key);
+			int x = xy[0];
+			int y = xy[1];
+			audioPos.x = x;
+			audioPos.y = y;
+			if (grids[x, y].cube)
 			{
-				StartCoroutine(createRemoveEffect(grids[num, num2].transform.position, false, grids[num, num2].cube.cubeColor));
-				UnityEngine.Object.Destroy(grids[num, num2].cube.gameObject);
-				grids[num, num2].cube = null;
+				StartCoroutine(createRemoveEffect(grids[x, y].transform.position, false, grids[x, y].cube.cubeColor));
+				UnityEngine.Object.Destroy(grids[x, y].cube.gameObject);
+				grids[x, y].cube = null;
 			}
 		}
-		if (!a.Equals(Vector3.zero))
+		if (!audioPos.Equals(Vector3.zero))
 		{
-			SoundManager.Instance.PlaySound(this.removeAudio[this.currentAudio], a, 1f);
+			SoundManager.Instance.PlaySound(this.removeAudio[this.currentAudio], audioPos, 1f);
 			this.currentAudio = (this.currentAudio + 1) % this.removeAudio.Length;
 		}
 		// Lets the remaining cubes fall and be checked before the new block spawns.
@@ -548,10 +548,10 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		}
 
 		addFallCount();
-		int[] size = new int[4];
-		for (int i = 0; i < size.Length; i++)
+		int[] backIndex = new int[4];
+		for (int i = 0; i < backIndex.Length; i++)
 		{
-			size[i] = cubeBackIndexRef[indexRef, i];
+			backIndex[i] = cubeBackIndexRef[indexRef, i];
 		}
 		// Snaps to the final angle in case a rotation is still animating, so the placed pieces
 		// match the cubeIndex already computed for targetRotate.
@@ -559,7 +559,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		for (int j = 0; j < bigCube.Count; j++)
 		{
 			Cube cube = bigCube[j];
-			bool flag = true;
+			bool unplaced = true;
 			cube.transform.parent = null;
 			// Only the four pieces that cubeIndex maps to front slots are placed; the other four
 			// are destroyed.
@@ -573,10 +573,10 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 					cube.name = "cube:" + gridX + "," + gridY;
 					cube.tag = "Cube";
 					cube.setGrid(grid, 0.2f);
-					flag = false;
+					unplaced = false;
 				}
 			}
-			if (flag)
+			if (unplaced)
 			{
 				GameObject.Destroy(cube.gameObject);
 			}
@@ -604,36 +604,36 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 	/// </summary>
 	private Grid[,] getFreeGrids()
 	{
-		Grid[,] array = new Grid[2, 2];
-		int num = 0;
+		Grid[,] freeGrids = new Grid[2, 2];
+		int leftCount = 0;
 		for (int i = 0; i < ySize; i++)
 		{
 			Grid grid = grids[0, i];
 			if (grid.cube == null)
 			{
-				array[0, num] = grid;
-				num++;
-				if (num > 1)
+				freeGrids[0, leftCount] = grid;
+				leftCount++;
+				if (leftCount > 1)
 				{
 					break;
 				}
 			}
 		}
-		int num2 = 0;
+		int rightCount = 0;
 		for (int j = 0; j < ySize; j++)
 		{
-			Grid grid2 = grids[1, j];
-			if (grid2.cube == null)
+			Grid grid = grids[1, j];
+			if (grid.cube == null)
 			{
-				array[1, num2] = grid2;
-				num2++;
-				if (num2 > 1)
+				freeGrids[1, rightCount] = grid;
+				rightCount++;
+				if (rightCount > 1)
 				{
 					break;
 				}
 			}
 		}
-		return array;
+		return freeGrids;
 	}
 
 	//随机方块的颜色
@@ -665,22 +665,22 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		startPos.z = gridPos.z + 0;
 
 		bigCube = new List<Cube>();
-		GameObject[] array = new GameObject[4];
+		GameObject[] prefabs = new GameObject[4];
 
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < prefabs.Length; i++)
 		{
 			// Prefabs exist for colours 0 to 3, so colorCount for every level must not exceed 4.
-			array[i] = GameManager.Instance.getPrefab("cube/" + cubeName + "/color" + i);
+			prefabs[i] = GameManager.Instance.getPrefab("cube/" + cubeName + "/color" + i);
 		}
 
 		bigObj = new GameObject();
 
 		for (int i = 0; i < pos.Length; i++)
 		{
-			int num = randomCubeColor();
-			GameObject obj = GameObject.Instantiate(array[num], pos[i], Quaternion.identity);
+			int color = randomCubeColor();
+			GameObject obj = GameObject.Instantiate(prefabs[color], pos[i], Quaternion.identity);
 			Cube cube = obj.AddComponent<Cube>();
-			cube.setColor(num);
+			cube.setColor(color);
 			cube.name = "cube:" + i;
 			bigCube.Add(cube);
 			cube.transform.parent = bigObj.transform;
@@ -837,7 +837,6 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 
 	private void checkFall()
 	{
-		int count = 0;
 		// Each column is scanned bottom-up, so a cell emptied by a move is refilled later in the
 		// same pass.
 		for (int i = 0; i < xSize; i++)
@@ -1178,8 +1177,8 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 	{
 		// The chance is CurrentGoldRewardRandom in 10000. It starts at 50 (0.5%) and drops by 5
 		// per hit, so after 10 hits no more powers spawn this round.
-		int num = UnityEngine.Random.Range(0, 10000);
-		if (num < CurrentGoldRewardRandom)
+		int roll = UnityEngine.Random.Range(0, 10000);
+		if (roll < CurrentGoldRewardRandom)
 		{
 			randomCreatePower();
 			CurrentGoldRewardRandom -= GoldRewardRandomReduce;
@@ -1199,13 +1198,13 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 				//可以遍历此位置
 				if (grid && grid.cube && !set.Contains(key))
 				{
-					HashSet<string> set2 = new HashSet<string>();
-					checkColor(i, j, set2);
+					HashSet<string> group = new HashSet<string>();
+					checkColor(i, j, group);
 					// Groups of three or more connected same-colour cells are marked. Cells
 					// already in a marked group are not searched again.
-					if (set2.Count > 2)
+					if (group.Count > 2)
 					{
-						foreach (string s in set2)
+						foreach (string s in group)
 						{
 							set.Add(s);
 						}
@@ -1214,48 +1213,48 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 			}
 		}
 		Vector3 audioPos = Vector3.zero;
-		int num = 0;
+		int addScore = 0;
 		int powerID = -1;
-		foreach (string key2 in set)
+		foreach (string key in set)
 		{
-			int[] xy = this.gridXYBySet(key2);
-			int num2 = xy[0];
-			int num3 = xy[1];
-			audioPos.x = (float)num2;
-			audioPos.y = (float)num3;
-			if (grids[num2, num3].cube)
+			int[] xy = this.gridXYBySet(key);
+			int x = xy[0];
+			int y = xy[1];
+			audioPos.x = x;
+			audioPos.y = y;
+			if (grids[x, y].cube)
 			{
 				// Only the first power found among the cleared cubes is used.
 				if (powerID <= -1)
 				{
-					powerID = grids[num2, num3].cube.getPowerID();
+					powerID = grids[x, y].cube.getPowerID();
 				}
-				int cubeColor = grids[num2, num3].cube.cubeColor;
+				int cubeColor = grids[x, y].cube.cubeColor;
 				addRemoveCount(cubeColor);
 				processTaskByRemoveCube(cubeColor); //按消除的颜色来取相应的任务
 				processTaskRemoveCube();
 
-				StartCoroutine(createRemoveEffect(this.grids[num2, num3].transform.position, this.isComboBonusState(), this.grids[num2, num3].cube.cubeColor));
+				StartCoroutine(createRemoveEffect(this.grids[x, y].transform.position, this.isComboBonusState(), this.grids[x, y].cube.cubeColor));
 
-				UnityEngine.Object.Destroy(this.grids[num2, num3].cube.gameObject);
-				this.grids[num2, num3].cube = null;
+				UnityEngine.Object.Destroy(this.grids[x, y].cube.gameObject);
+				this.grids[x, y].cube = null;
 			}
-			num++;
+			addScore++;
 		}
 		// Each cleared cube scores 1. From the second consecutive clear, combo - 2 is added, so a
 		// 3-cube clear at combo 4 scores 3 + 2 = 5.
-		if (num > 0)
+		if (addScore > 0)
 		{
 			combo++;
 			if (combo >= 2)
 			{
 				UIManager.Instance.levelUI.setCombo(combo);
-				int num4 = combo - 2;
-				num += num4;
-				if (num4 > 0)
+				int comboBonus = combo - 2;
+				addScore += comboBonus;
+				if (comboBonus > 0)
 				{
-					comboScoreRecord += num4;
-					UIManager.Instance.levelUI.setPrize(num4);
+					comboScoreRecord += comboBonus;
+					UIManager.Instance.levelUI.setPrize(comboBonus);
 
 				}
 			}
@@ -1267,15 +1266,14 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 			// this chain, for example max(4, 7) = 7.
 			if (isCleanAll())
 			{
-				int num6 = comboScoreRecord;
-				int x = Mathf.Max(minCleanAllSocre, num6);
-				num += x;
-				UIManager.Instance.levelUI.setCleanAll(x);
+				int cleanAllBonus = Mathf.Max(minCleanAllSocre, comboScoreRecord);
+				addScore += cleanAllBonus;
+				UIManager.Instance.levelUI.setCleanAll(cleanAllBonus);
 				processTasCleanAll(); //本次所有的方块全部消除
 
                 cleanUpCount++;
 			}
-			score += num;
+			score += addScore;
 
 			RandomRewardGold(); //激活道具
 
@@ -1284,7 +1282,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 				userPower(powerID);
 			}
 			isCheckRemove = true;
-			processTaskScored(num);//分数
+			processTaskScored(addScore);//分数
 			// A drop sets checkCombo; after a clear it is lowered, so follow-up re-checks with
 			// nothing to clear keep the combo. Only a drop whose first check clears nothing ends
 			// the chain.
@@ -1384,13 +1382,13 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 	private void randomColorPower()
 	{
 		// The new colour is drawn again at random and can equal the old one.
-		int num = UnityEngine.Random.Range(0, CubeColor.Colors.Length);
+		int color = UnityEngine.Random.Range(0, CubeColor.Colors.Length);
 		List<Grid> list = new List<Grid>();
 		for (int i = 0; i < xSize; i++)
 		{
 			for (int j = 0; j < ySize; j++)
 			{
-				if (this.grids[i, j].cube && this.grids[i, j].cube.cubeColor == num)
+				if (this.grids[i, j].cube && this.grids[i, j].cube.cubeColor == color)
 				{
 					list.Add(this.grids[i, j]);
 				}
@@ -1398,11 +1396,11 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		}
 		if (list.Count > 0)
 		{
-			num = UnityEngine.Random.Range(0, CubeColor.Colors.Length);
+			color = UnityEngine.Random.Range(0, CubeColor.Colors.Length);
 			for (int k = 0; k < list.Count; k++)
 			{
-				list[k].cube.setColor(num);
-				StartCoroutine(createRemoveEffect(list[k].transform.position, false, num));
+				list[k].cube.setColor(color);
+				StartCoroutine(createRemoveEffect(list[k].transform.position, false, color));
 			}
 		}
 	}
@@ -1459,18 +1457,18 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 				}
 			}
 		}
-		foreach (string key2 in removeSet)
+		foreach (string key in removeSet)
 		{
-			int[] xy = this.gridXYBySet(key2);
-			int num2 = xy[0];
-			int num3 = xy[1];
-			audioPos.x = (float)num2;
-			audioPos.y = (float)num3;
-			if (grids[num2, num3].cube)
+			int[] xy = this.gridXYBySet(key);
+			int x = xy[0];
+			int y = xy[1];
+			audioPos.x = x;
+			audioPos.y = y;
+			if (grids[x, y].cube)
 			{
-				StartCoroutine(createRemoveEffect(grids[num2, num3].transform.position, true, grids[num2, num3].cube.cubeColor));
-				UnityEngine.Object.Destroy(grids[num2, num3].cube.gameObject);
-				grids[num2, num3].cube = null;
+				StartCoroutine(createRemoveEffect(grids[x, y].transform.position, true, grids[x, y].cube.cubeColor));
+				UnityEngine.Object.Destroy(grids[x, y].cube.gameObject);
+				grids[x, y].cube = null;
 			}
 			remove++;
 		}
@@ -1728,8 +1726,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		{
 			checkRemove();
 			Grid[,] freeGrids = this.getFreeGrids();
-			bool flag2 = this.isGameOver(freeGrids);
-			if (flag2)
+			if (this.isGameOver(freeGrids))
 			{
 				this.overGame();
 				return;
@@ -1737,12 +1734,12 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 			this.checkFall();
 		}
 		this.gameTime += Time.deltaTime;
-		int num = (int)this.gameTime;
+		int sec = (int)this.gameTime;
 		// Advances the lasting-time task once per whole second of play.
-		if (this.gameTimeSec != num)
+		if (this.gameTimeSec != sec)
 		{
 			this.processTaskLastingTime(1);
-			this.gameTimeSec = num;
+			this.gameTimeSec = sec;
 		}
 		if(isComboBonusState()) {
 			if (SoundManager.Instance.backgroundMusic != null) {
@@ -1766,10 +1763,10 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 
 		// Placed cubes carry the Cube tag set on landing. The falling block's pieces go with
 		// bigObj.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Cube");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
+		for (int i = 0; i < cubes.Length; i++)
 		{
-			GameObject.Destroy(array[i]);
+			GameObject.Destroy(cubes[i]);
 		}
 		for (int j = 0; j < this.xSize; j++)
 		{
