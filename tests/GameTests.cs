@@ -215,7 +215,7 @@ public class GameTests : Game
 		Assert.Equal(new List<int> { 2 }, saved().achievements);
 		play();
 		endRound();
-		AchievementManager.Instance.SumbitByType(AchievementType.PlayCount);
+		AchievementManager.Instance.SubmitByType(AchievementType.PlayCount);
 		Assert.Equal(new List<int> { 2 }, saved().achievements);
 	}
 

@@ -6,12 +6,12 @@ namespace MagicCube
 	// Unlocks, once, each achievement whose statistic has reached its value.
 	public class AchievementManager : PersistentSingleton<AchievementManager>
 	{
-		public void SumbitByType(AchievementType type)
+		public void SubmitByType(AchievementType type)
 		{
 			submit((int)type);
 		}
 
-		public void SumbitAll()
+		public void SubmitAll()
 		{
 			submit(-1);
 		}

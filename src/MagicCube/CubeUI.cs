@@ -242,7 +242,7 @@ namespace MagicCube
             // Counts the purchase toward gacha statistics and achievements, then swaps the browser
             // for the prize screen. The share label is filled before the prize screen opens.
             GameManager.Instance.player.statistics.AddGachaCount(1);
-            PersistentSingleton<AchievementManager>.Instance.SumbitByType(AchievementType.Gacha);
+            PersistentSingleton<AchievementManager>.Instance.SubmitByType(AchievementType.Gacha);
             UIManager.Instance.cubeUI.close();
             CubesManager.Instance.close();
             UIManager.Instance.gachaUI.SetShareLable(_curCubeData.shareRabateCoin);

@@ -45,7 +45,7 @@ namespace MagicCube
 			{
 				if (Input.GetKeyDown(key))
 				{
-					LevelManager.Instance.OnKeyDonw(key);
+					LevelManager.Instance.OnKeyDown(key);
 				}
 			}
 		}

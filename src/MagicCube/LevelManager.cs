@@ -406,7 +406,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		UIManager.Instance.gameOverUI.open(score, redRemoveCount, yellowRemoveCount, greenRemoveCount, blueRemoveCount, gold);
 		UIManager.Instance.levelUI.close();
 		GameManager.Instance.saveData();
-		AchievementManager.Instance.SumbitAll();
+		AchievementManager.Instance.SubmitAll();
 
 		// The round's gold is shown on the results screen before being reset.
 		if (gold > 0)
@@ -1070,9 +1070,9 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 	}
 
 	//赚到金币
-	private void processTaskCollecteCoin()
+	private void processTaskCollectCoin()
 	{
-		int type = TargetType.collecteCoin;
+		int type = TargetType.collectCoin;
 		GameManager.Instance.processTask(type,1);
 		setTaskProgress();
 	}
@@ -1112,7 +1112,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 	}
 
 	//所有方块消除时
-	private void processTasCleanAll()
+	private void processTaskCleanAll()
 	{
 		int type = TargetType.clearAll;
 		GameManager.Instance.processTask(type, 1);
@@ -1269,7 +1269,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 				int cleanAllBonus = Mathf.Max(minCleanAllSocre, comboScoreRecord);
 				addScore += cleanAllBonus;
 				UIManager.Instance.levelUI.setCleanAll(cleanAllBonus);
-				processTasCleanAll(); //本次所有的方块全部消除
+				processTaskCleanAll(); //本次所有的方块全部消除
 
                 cleanUpCount++;
 			}
@@ -1279,7 +1279,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 
 			UIManager.Instance.levelUI.setScore(score);
 			if(powerID >= 0) {
-				userPower(powerID);
+				usePower(powerID);
 			}
 			isCheckRemove = true;
 			processTaskScored(addScore);//分数
@@ -1356,7 +1356,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		GameManager.Instance.addGold(comboMaxBonusCoin, false); //加钱
 		UIManager.Instance.assetUI.setGoldAdd(comboMaxBonusCoin);
 		SoundManager.Instance.playGoldSound();
-		processTaskCollecteCoin();
+		processTaskCollectCoin();
 	}
 
 	private void randomCreatePower()
@@ -1405,7 +1405,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		}
 	}
 
-	private void userPower(int id) {
+	private void usePower(int id) {
 		if (gameState != GameState.GAMING)
 		{
 			return;
@@ -1416,7 +1416,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 			GameManager.Instance.addGold(GoldReward, false); //加钱
 			UIManager.Instance.assetUI.setGoldAdd(GoldReward);
             SoundManager.Instance.playGoldSound();
-			processTaskCollecteCoin();
+			processTaskCollectCoin();
 		}
 		else if (id == PowerID.GREEN_KILL)
 		{
@@ -1536,7 +1536,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		return count;
 	}
 	//检测key down事件
-	public void OnKeyDonw(KeyCode code)
+	public void OnKeyDown(KeyCode code)
 	{
 		if (gameState != GameState.GAMING)
 		{
@@ -1662,7 +1662,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 
 	}
 
-	private void GameState_Pasue()
+	private void GameState_Pause()
 	{
 
 	}
@@ -1798,7 +1798,7 @@ public class LevelManager : MoreMountains.Tools.PersistentSingleton<LevelManager
 		}
 		else if (gameState == GameState.PAUSE)
 		{
-			this.GameState_Pasue();
+			this.GameState_Pause();
 		}
 		else if (gameState == GameState.OVER)
 		{

@@ -17,7 +17,7 @@ namespace MagicCube.Utils
 		public const int removeCube = 12;
 		public const int totalGamesTimes = 13;
 		public const int lastingTime = 14;
-		public const int collecteCoin = 15;
+		public const int collectCoin = 15;
 		public const int remove6OneTime = 16;
 		public const int remove8OneTime = 17;
 		public const int useRelive = 18;
