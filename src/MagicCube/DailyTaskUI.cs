@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.Tools;
 using MagicCube;
+using MagicCube.Utils;
 
 namespace MagicCube
 {
@@ -91,28 +92,28 @@ public class DailyTaskUI : BaseUI {
         Vector3 pos = processBar.anchoredPosition;
         // The fraction is clamped to 0..1 and mapped linearly onto the bar's x between Y_Min and
         // Y_Max. For example, Y_Min -200, Y_Max 0 and 3 of 4 done put x at -50.
-        float precent = (float)dailyValue / (float)dailyTask.targetValue;
-        if (precent>1)
+        float percent = (float)dailyValue / dailyTask.targetValue;
+        if (percent>1)
         {
-            precent = 1;
+            percent = 1;
         }
-        if(precent<0)
+        if(percent<0)
         {
-            precent = 0;
+            percent = 0;
         }
-        pos.x = Y_Min + (Y_Max - Y_Min) * precent;
+        pos.x = Y_Min + (Y_Max - Y_Min) * percent;
         processBar.anchoredPosition = pos;
         // Replaces the target number set above with localized text for types 0 to 2. Any other
         // type keeps the number.
-        if(dailyTask.type == 0)
+        if(dailyTask.type == DailyTaskType.Score)
         {
             TargetTaskLable.text = PersistentSingleton<LanguageManager>.Instance.getLanguage("DailyTask.complete1");
         }
-        else if(dailyTask.type == 1)
+        else if(dailyTask.type == DailyTaskType.Combo)
         {
             TargetTaskLable.text = PersistentSingleton<LanguageManager>.Instance.getLanguage("DailyTask.complete2");
         }
-        else if (dailyTask.type == 2)
+        else if (dailyTask.type == DailyTaskType.Mania)
         {
             TargetTaskLable.text = PersistentSingleton<LanguageManager>.Instance.getLanguage("DailyTask.complete3");
         }
