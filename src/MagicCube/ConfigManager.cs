@@ -169,19 +169,19 @@ namespace MagicCube
 
         public DailyTasksCfg getDailyCfgByDay(int day)
         {
-            DailyTasksCfg tempCfg = null;
+            DailyTasksCfg cfg = null;
             if (dailyTasksCfgs != null && dailyTasksCfgs.Count > 0)
             {
                 for (int i = 0; i < dailyTasksCfgs.Count; i++)
                 {
                     if (dailyTasksCfgs[i].day == day)
                     {
-                        tempCfg = dailyTasksCfgs[i];
+                        cfg = dailyTasksCfgs[i];
                         break;
                     }
                 }
             }
-            return tempCfg;
+            return cfg;
         }
 
 
@@ -235,12 +235,12 @@ namespace MagicCube
 			XmlNodeList items = xmlDoc.SelectSingleNode("data").ChildNodes;
 			//遍历每个item
 			foreach(XmlElement item in items){
-				T task = Activator.CreateInstance<T>();
+				T entry = Activator.CreateInstance<T>();
 				XmlNodeList fieldNodes = item.ChildNodes;
 				foreach (XmlElement fNode in fieldNodes) {
-					task.setAttributeValue(fNode.Name,fNode.InnerText);
+					entry.setAttributeValue(fNode.Name,fNode.InnerText);
 				}
-				list.Add(task);
+				list.Add(entry);
 			}
 			return list;
         }

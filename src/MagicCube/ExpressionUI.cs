@@ -15,7 +15,7 @@ namespace MagicCube
         public AudioClip[] laughSound;
         public AudioClip[] crySound;
 
-        GameObject tmp;
+        GameObject face;
 
         float currentTime;
         [Header("Duration")]
@@ -29,13 +29,13 @@ namespace MagicCube
         public void PlayLaugh()
         {
             // Only one face is shown at a time, so the previous one is hidden first.
-            if (tmp != null)
+            if (face != null)
             {
-                tmp.SetActive(false);
+                face.SetActive(false);
             }
             int index = Random.Range(0, this.laugh.Length);
-            tmp = this.laugh[index];
-            tmp.SetActive(true);
+            face = this.laugh[index];
+            face.SetActive(true);
             PersistentSingleton<UIManager>.Instance.UIScaleTo(this.laugh[index], 0.5f);
             // The sound arrays are indexed in step with the face arrays, so each needs at least as
             // many clips as faces.
@@ -45,13 +45,13 @@ namespace MagicCube
 
         public void PlayCry()
         {
-            if (tmp != null)
+            if (face != null)
             {
-                tmp.SetActive(false);
+                face.SetActive(false);
             }
             int index = Random.Range(0, this.cry.Length);
-            tmp = this.cry[index];
-            tmp.SetActive(true);
+            face = this.cry[index];
+            face.SetActive(true);
             PersistentSingleton<UIManager>.Instance.UIScaleTo(this.cry[index], 0.5f);
             PersistentSingleton<SoundManager>.Instance.PlaySound(crySound[index], Vector3.zero);
             currentTime = duration;
@@ -81,8 +81,8 @@ namespace MagicCube
                 currentTime -= Time.deltaTime;
                 if (currentTime <= 0)
                 {
-                    if(tmp!=null)
-                        PersistentSingleton<UIManager>.Instance.UIScaleTo(tmp, Vector3.one, Vector3.zero, 0.5f);
+                    if(face!=null)
+                        PersistentSingleton<UIManager>.Instance.UIScaleTo(face, Vector3.one, Vector3.zero, 0.5f);
                 }
             }
         }
